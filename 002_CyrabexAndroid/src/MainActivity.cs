@@ -28,9 +28,9 @@ namespace Cyrabex.Android
                 Utilities.PutString(KeyBox.AppVersion, this.BaseContext.PackageManager.GetPackageInfo(this.BaseContext.PackageName, 0).VersionName.ToString(), this.ApplicationContext);
                 // With no token and no PIN the user goes to the login screen. Otherwise the PIN
                 // screen opens.
-                if (string.IsNullOrEmpty(Utilities.GetString(KeyBox.AccessToken, this.ApplicationContext)))
+                if (string.IsNullOrEmpty(Utilities.GetString(KeyBox.Token, this.ApplicationContext)))
                 {
-                    if (string.IsNullOrEmpty(Utilities.GetString(KeyBox.Pin, this.ApplicationContext)))
+                    if (string.IsNullOrEmpty(Utilities.GetString(KeyBox.PIN, this.ApplicationContext)))
                     {
                         StartActivity(typeof(LoginActivity));
                     }

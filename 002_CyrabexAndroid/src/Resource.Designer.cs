@@ -97,10 +97,10 @@ namespace Cyrabex.Android {
 			public const int close = 2130837510;
 			
 			// aapt resource value: 0x7f020007
-			public const int default_placeholder = 2130837511;
+			public const int DefaultLogo = 2130837511;
 			
 			// aapt resource value: 0x7f020008
-			public const int defaultlogo_small = 2130837512;
+			public const int DefaultLogo_x = 2130837512;
 			
 			// aapt resource value: 0x7f020009
 			public const int details = 2130837513;
@@ -181,6 +181,12 @@ namespace Cyrabex.Android {
 		
 		public class Id {
 			
+			// aapt resource value: 0x7f070058
+			public const int ActiveApplicationList = 2131165272;
+			
+			// aapt resource value: 0x7f070059
+			public const int InternetConnectionStatus = 2131165273;
+			
 			// aapt resource value: 0x7f070025
 			public const int AppMenu = 2131165221;
 			
@@ -194,7 +200,7 @@ namespace Cyrabex.Android {
 			public const int LogoutMenu = 2131165218;
 			
 			// aapt resource value: 0x7f070019
-			public const int MenuView = 2131165209;
+			public const int MenuBox = 2131165209;
 			
 			// aapt resource value: 0x7f070026
 			public const int RootLayout = 2131165222;
@@ -203,7 +209,7 @@ namespace Cyrabex.Android {
 			public const int activeAppsOverlay = 2131165204;
 			
 			// aapt resource value: 0x7f07000c
-			public const int activeImage = 2131165196;
+			public const int infoicon = 2131165196;
 			
 			// aapt resource value: 0x7f070017
 			public const int activeapplist = 2131165207;
@@ -212,16 +218,16 @@ namespace Cyrabex.Android {
 			public const int activeappselecteditem = 2131165185;
 			
 			// aapt resource value: 0x7f070002
-			public const int appLogo = 2131165186;
+			public const int activeviewimage = 2131165186;
 			
 			// aapt resource value: 0x7f070003
-			public const int appName = 2131165187;
+			public const int activeviewname = 2131165187;
 			
 			// aapt resource value: 0x7f07001b
 			public const int btnActiveAppMenu = 2131165211;
 			
 			// aapt resource value: 0x7f070004
-			public const int btnAppRemove = 2131165188;
+			public const int CloseApp = 2131165188;
 			
 			// aapt resource value: 0x7f07001d
 			public const int btnBack = 2131165213;
@@ -233,19 +239,19 @@ namespace Cyrabex.Android {
 			public const int btnNext = 2131165237;
 			
 			// aapt resource value: 0x7f07002f
-			public const int btn_Login = 2131165231;
+			public const int btnLogin = 2131165231;
 			
 			// aapt resource value: 0x7f070042
-			public const int btn_PinLogin = 2131165250;
+			public const int btnPinLogin = 2131165250;
 			
 			// aapt resource value: 0x7f070047
-			public const int btn_PinSetting = 2131165255;
+			public const int btnPinSetting = 2131165255;
 			
 			// aapt resource value: 0x7f070049
-			public const int btn_cancel = 2131165257;
+			public const int btncanceldashboard = 2131165257;
 			
 			// aapt resource value: 0x7f07004b
-			public const int btn_save = 2131165259;
+			public const int btnsavesettings = 2131165259;
 			
 			// aapt resource value: 0x7f070023
 			public const int btnback = 2131165219;
@@ -281,13 +287,13 @@ namespace Cyrabex.Android {
 			public const int imageView6 = 2131165268;
 			
 			// aapt resource value: 0x7f07000a
-			public const int imageViewApplicationLogo = 2131165194;
+			public const int imagelogo = 2131165194;
 			
 			// aapt resource value: 0x7f07000e
-			public const int imageView_Warning = 2131165198;
+			public const int redicon = 2131165198;
 			
 			// aapt resource value: 0x7f070044
-			public const int img_btn_signout = 2131165252;
+			public const int imgbtnsignout = 2131165252;
 			
 			// aapt resource value: 0x7f070024
 			public const int include1 = 2131165220;
@@ -350,7 +356,7 @@ namespace Cyrabex.Android {
 			public const int linearLayoutUserFriendlyURL = 2131165269;
 			
 			// aapt resource value: 0x7f070057
-			public const int linearLayoutWebview = 2131165271;
+			public const int web_view = 2131165271;
 			
 			// aapt resource value: 0x7f070027
 			public const int linearLayouthelpWebview = 2131165223;
@@ -365,7 +371,7 @@ namespace Cyrabex.Android {
 			public const int logoText = 2131165217;
 			
 			// aapt resource value: 0x7f070018
-			public const int offlinetoastview = 2131165208;
+			public const int networklayout = 2131165208;
 			
 			// aapt resource value: 0x7f07004d
 			public const int passwordchangeHeder = 2131165261;
@@ -385,6 +391,9 @@ namespace Cyrabex.Android {
 			// aapt resource value: 0x7f070038
 			public const int textSetting = 2131165240;
 			
+			// aapt resource value: 0x7f07005a
+			public const int textUrl = 2131165274;
+			
 			// aapt resource value: 0x7f07004c
 			public const int textVersion = 2131165260;
 			
@@ -398,43 +407,43 @@ namespace Cyrabex.Android {
 			public const int text_ChangeNewPin = 2131165265;
 			
 			// aapt resource value: 0x7f070052
-			public const int text_ConfirmPin = 2131165266;
+			public const int textConfirmPin = 2131165266;
 			
 			// aapt resource value: 0x7f070050
-			public const int text_CurrentPin = 2131165264;
+			public const int textCurrentPin = 2131165264;
 			
 			// aapt resource value: 0x7f07002b
-			public const int text_Domain = 2131165227;
+			public const int textDomain = 2131165227;
 			
 			// aapt resource value: 0x7f070056
 			public const int text_FriendlyURL = 2131165270;
 			
 			// aapt resource value: 0x7f070045
-			public const int text_NewPin = 2131165253;
+			public const int textNewPin = 2131165253;
 			
 			// aapt resource value: 0x7f07002d
-			public const int text_Password = 2131165229;
+			public const int textPassword = 2131165229;
 			
 			// aapt resource value: 0x7f070041
-			public const int text_PinLogin = 2131165249;
+			public const int textPinLogin = 2131165249;
 			
 			// aapt resource value: 0x7f070046
-			public const int text_RePin = 2131165254;
+			public const int textRePin = 2131165254;
 			
 			// aapt resource value: 0x7f07002e
-			public const int text_ServiceURL = 2131165230;
+			public const int textServiceUrl = 2131165230;
 			
 			// aapt resource value: 0x7f07002c
-			public const int text_UserName = 2131165228;
+			public const int textUsername = 2131165228;
 			
 			// aapt resource value: 0x7f070010
-			public const int text_prize = 2131165200;
+			public const int monthlycost = 2131165200;
 			
 			// aapt resource value: 0x7f070011
-			public const int text_use = 2131165201;
+			public const int licenseusage = 2131165201;
 			
 			// aapt resource value: 0x7f070013
-			public const int textview_ApplicationName = 2131165203;
+			public const int textlogo = 2131165203;
 			
 			// aapt resource value: 0x7f07004a
 			public const int txt_Settings = 2131165258;
@@ -456,19 +465,19 @@ namespace Cyrabex.Android {
 		public class Layout {
 			
 			// aapt resource value: 0x7f030000
-			public const int ActiveAppCellsView = 2130903040;
+			public const int ActiveApplicationListItem = 2130903040;
 			
 			// aapt resource value: 0x7f030001
 			public const int Activelist = 2130903041;
 			
 			// aapt resource value: 0x7f030002
-			public const int AppCellsView = 2130903042;
+			public const int ApplicationListItem = 2130903042;
 			
 			// aapt resource value: 0x7f030003
 			public const int DashBoard = 2130903043;
 			
 			// aapt resource value: 0x7f030004
-			public const int Footer = 2130903044;
+			public const int footerview = 2130903044;
 			
 			// aapt resource value: 0x7f030005
 			public const int Header = 2130903045;
@@ -477,7 +486,7 @@ namespace Cyrabex.Android {
 			public const int HelpScreen = 2130903046;
 			
 			// aapt resource value: 0x7f030007
-			public const int LoginScreen = 2130903047;
+			public const int LoginUI = 2130903047;
 			
 			// aapt resource value: 0x7f030008
 			public const int LogoutPopup = 2130903048;
@@ -486,16 +495,16 @@ namespace Cyrabex.Android {
 			public const int OfflineToast = 2130903049;
 			
 			// aapt resource value: 0x7f03000a
-			public const int PinLoginScreen = 2130903050;
+			public const int PinLogin = 2130903050;
 			
 			// aapt resource value: 0x7f03000b
-			public const int PinSettingScreen = 2130903051;
+			public const int SetPin = 2130903051;
 			
 			// aapt resource value: 0x7f03000c
-			public const int SettingsScreen = 2130903052;
+			public const int SettingsLayout = 2130903052;
 			
 			// aapt resource value: 0x7f03000d
-			public const int WebViewScreen = 2130903053;
+			public const int WebviewLayout = 2130903053;
 			
 			static Layout() {
 				global::Android.Runtime.ResourceIdManager.UpdateIdValues();

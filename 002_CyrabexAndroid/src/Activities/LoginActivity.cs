@@ -69,9 +69,9 @@ namespace Cyrabex.Android.Activities
 			btnLogin.Click += new EventHandler (LoginButton_Click);
 
             // A previously stored service address takes priority over the built-in default.
-            if (!string.IsNullOrEmpty(Cyrabex.Android.Common.Utilities.GetString(KeyBox.Key_ClientURL, this.ApplicationContext)))
+            if (!string.IsNullOrEmpty(Cyrabex.Android.Common.Utilities.GetString(KeyBox.ServiceUrl, this.ApplicationContext)))
             {
-                textServiceUrl.Text = Cyrabex.Android.Common.Utilities.GetString(KeyBox.Key_ClientURL, this.ApplicationContext);
+                textServiceUrl.Text = Cyrabex.Android.Common.Utilities.GetString(KeyBox.ServiceUrl, this.ApplicationContext);
             }
             else
             {
@@ -91,7 +91,7 @@ namespace Cyrabex.Android.Activities
             if (Cyrabex.Android.Common.Utilities.CanGoback)
             {
                 this.StartActivity(typeof(PINActivity));
-                Cyrabex.Android.Common.Utilities.PutString(KeyBox.Key_PIN, Cyrabex.Android.Common.Utilities.GetString(KeyBox.Key_AppLockPIN, this), this);
+                Cyrabex.Android.Common.Utilities.PutString(KeyBox.PIN, Cyrabex.Android.Common.Utilities.GetString(KeyBox.OldPIN, this), this);
                 this.Finish();
             }
             else

@@ -249,10 +249,10 @@ namespace Cyrabex.Android.Activities
                                     // list.
                                     if (!ResultData.data)
                                     {
-                                        Utilities.LoginMethod(Utilities.GetString(KeyBox.UserName, this.ApplicationContext),
+                                        Utilities.LoginMethod(Utilities.GetString(KeyBox.Domain, this.ApplicationContext),
+                                            Utilities.GetString(KeyBox.UserName, this.ApplicationContext),
                                             Utilities.GetString(KeyBox.Password, this.ApplicationContext),
-                                            Utilities.GetString(KeyBox.WebServiceUrl, this.ApplicationContext),
-                                            Utilities.GetString(KeyBox.DomainUrl, this.ApplicationContext),
+                                            Utilities.GetString(KeyBox.ServiceUrl, this.ApplicationContext),
                                             progressDialog, this);
                                     }
                                     else
@@ -313,7 +313,7 @@ namespace Cyrabex.Android.Activities
                             var result = e.Response as AuthUserDisplayResponse;
                             if (result.data != null)
                             {
-                                Utilities.PutString(KeyBox.AuthUser, result.data.ToString(), this.ApplicationContext);
+                                Utilities.PutString(KeyBox.UserDisplayName, result.data.ToString(), this.ApplicationContext);
                             }
                         }
 
@@ -347,9 +347,9 @@ namespace Cyrabex.Android.Activities
             RunOnUiThread(() =>
             {
                 Utilities.CanGoback = true;
-                // The current PIN is kept under LoginStoreAdvanceSetting before being cleared, and
+                // The current PIN is kept under OldPIN before being cleared, and
                 // an empty PIN makes OnCreate show the set-PIN layout next time.
-                Utilities.PutString(KeyBox.LoginStoreAdvanceSetting, Utilities.GetString(KeyBox.PIN, this), this);
+                Utilities.PutString(KeyBox.OldPIN, Utilities.GetString(KeyBox.PIN, this), this);
                 Utilities.PutString(KeyBox.PIN, string.Empty, this);
                 StartActivity(typeof(LoginActivity));
                 Finish();

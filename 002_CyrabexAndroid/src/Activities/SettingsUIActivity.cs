@@ -72,7 +72,7 @@ namespace Cyrabex.Android.Activities
             textNewPin = FindViewById<EditText>(Resource.Id.textNewPin);
             textConfirmPin = FindViewById<EditText>(Resource.Id.textConfirmPin);
             textUrl = FindViewById<EditText>(Resource.Id.textUrl);
-            textUrl.Text = Cyrabex.Android.Common.Utilities.GetString(KeyBox.Key_ClientURL, this.ApplicationContext);
+            textUrl.Text = Cyrabex.Android.Common.Utilities.GetString(KeyBox.ServiceUrl, this.ApplicationContext);
 
             textVersion = FindViewById<TextView>(Resource.Id.textVersion);
             // GetPackageInfo with flags 0 reads only the basic package record, which is enough for
@@ -124,17 +124,15 @@ namespace Cyrabex.Android.Activities
                     // The dictionary is reused across clicks, so it is cleared first; without this
                     // the Add calls would throw on duplicate keys.
                     SettingsFormData.Clear();
-                    // The Required_UserCompany entry is filled from the stored PIN value, not from
-                    // a company field.
-                    SettingsFormData.Add(SettingsDataTypes.Required_UserCompany, Cyrabex.Android.Common.Utilities.GetString(KeyBox.Key_PIN, this.ApplicationContext));
-                    SettingsFormData.Add(SettingsDataTypes.Required_UserServiceUrl, Cyrabex.Android.Common.Utilities.GetString(KeyBox.Key_ClientURL, this.ApplicationContext));
-                    SettingsFormData.Add(SettingsDataTypes.Required_PinCurrent, textCurrentPin.Text);
-                    SettingsFormData.Add(SettingsDataTypes.Required_PinNew, textNewPin.Text);
-                    SettingsFormData.Add(SettingsDataTypes.Required_PinNewConfirm, textConfirmPin.Text);
-                    // The service address typed by the user goes in as the optional connection
-                    // string, while the stored address goes in as Required_UserServiceUrl for
-                    // comparison.
-                    SettingsFormData.Add(SettingsDataTypes.Optional_ConnectionString, textUrl.Text);
+                    // The StoredPIN entry is filled from the stored PIN value, not from a field.
+                    SettingsFormData.Add(SettingsDataTypes.StoredPIN, Cyrabex.Android.Common.Utilities.GetString(KeyBox.PIN, this.ApplicationContext));
+                    SettingsFormData.Add(SettingsDataTypes.StoredServiceURL, Cyrabex.Android.Common.Utilities.GetString(KeyBox.ServiceUrl, this.ApplicationContext));
+                    SettingsFormData.Add(SettingsDataTypes.CurrentPIN, textCurrentPin.Text);
+                    SettingsFormData.Add(SettingsDataTypes.NewPIN, textNewPin.Text);
+                    SettingsFormData.Add(SettingsDataTypes.ConfirmPIN, textConfirmPin.Text);
+                    // The service address typed by the user goes in as ServiceURL, while the stored
+                    // address goes in as StoredServiceURL for comparison.
+                    SettingsFormData.Add(SettingsDataTypes.ServiceURL, textUrl.Text);
 
                     var settingsTask = new SettingsTask();
                     // A new task and handler are created per click, so each validation reports to
@@ -170,12 +168,12 @@ namespace Cyrabex.Android.Activities
                         {
                             if (response.IsPINChanged)
                             {
-                                Cyrabex.Android.Common.Utilities.PutString(KeyBox.Key_PIN, textNewPin.Text, this.ApplicationContext);
+                                Cyrabex.Android.Common.Utilities.PutString(KeyBox.PIN, textNewPin.Text, this.ApplicationContext);
                             }
 
                             if (response.IsCompanyIDChanged)
                             {
-                                Cyrabex.Android.Common.Utilities.PutString(KeyBox.Key_ClientURL, textUrl.Text, this.ApplicationContext);
+                                Cyrabex.Android.Common.Utilities.PutString(KeyBox.ServiceUrl, textUrl.Text, this.ApplicationContext);
                             }
 
                             // The PIN fields are cleared before the dialog so entered PINs do not

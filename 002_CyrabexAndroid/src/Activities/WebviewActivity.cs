@@ -11,6 +11,7 @@ using Android.Widget;
 using Cyrabex.Android.Common;
 using Cyrabex.Android.Common.Adapters;
 using Cyrabex.Common.CommonTasks;
+using Cyrabex.Android.HelpClasses;
 using Java.Interop;
 
 namespace Cyrabex.Android.Activities

@@ -105,7 +105,7 @@ namespace Cyrabex.Android.Common
             {
                 if (UICommon.IsInternetAvailable)
                 {
-                    mytask.Logout(Utilities.GetString(KeyBox.AccessToken, Activity));
+                    mytask.Logout(Utilities.GetString(KeyBox.Token, Activity));
                     mytask.UIEventEnd += (e) =>
                     {
                         if (e.Message == "success")
@@ -115,8 +115,8 @@ namespace Cyrabex.Android.Common
                                 LogoutResponse response = e.Response as LogoutResponse;
                                 if (response.data == 0)
                                 {
-                                    Utilities.PutString(KeyBox.Pin, null, Activity);
-                                    Utilities.PutString(KeyBox.AccessToken, null, Activity);
+                                    Utilities.PutString(KeyBox.PIN, null, Activity);
+                                    Utilities.PutString(KeyBox.Token, null, Activity);
 
                                     if (progressDialog != null)
                                         progressDialog.Dismiss();
@@ -201,7 +201,7 @@ namespace Cyrabex.Android.Common
                                         // so a failed write leaves the user on the login screen.
                                         if (activity is LoginActivity)
                                         {
-                                            if (PutString(KeyBox.AccessToken, Response.AccessToken, activity.ApplicationContext))
+                                            if (PutString(KeyBox.Token, Response.AccessToken, activity.ApplicationContext))
                                             {
                                                 activity.StartActivity(typeof(PINActivity));
                                                 activity.Finish();
@@ -209,8 +209,8 @@ namespace Cyrabex.Android.Common
                                         }
                                         if (activity is PINActivity)
                                         {
-                                            PutString(KeyBox.Pin, null, activity.ApplicationContext);
-                                            if (PutString(KeyBox.AccessToken, Response.AccessToken, activity.ApplicationContext))
+                                            PutString(KeyBox.PIN, null, activity.ApplicationContext);
+                                            if (PutString(KeyBox.Token, Response.AccessToken, activity.ApplicationContext))
                                             {
                                                 PutString(KeyBox.ServiceUrl, ServiceCallManager.UserServiceUrl, activity);
                                                 ((PINActivity)activity).GetApplicationList();

@@ -156,14 +156,14 @@ namespace Cyrabex.Android.Common.Adapters
                                                     && !(context is ApplicationListActivity) && !(context is HelpActivity))
                                                 {
                                                     UICommon.SetFooterViewVisiblity(context, context.FindViewById<View>(Resource.Layout.footerview));
-                                                    UICommon.HideActiveApplicationList(context, context.FindViewById<View>(Resource.Id.ActiveApplicationsView));
+                                                    UICommon.HideActiveApplicationList(context, context.FindViewById<View>(Resource.Id.ActiveApplicationList));
                                                     context.Finish();
                                                 }
                                                 else if (acadapterList.Count == 0)
                                                 {
                                                     InstanceManager.
                                                         ApplicationListActivityInstance.SetFooteVisibility();
-                                                    UICommon.HideActiveApplicationList(context, context.FindViewById<View>(Resource.Id.ActiveApplicationsView));
+                                                    UICommon.HideActiveApplicationList(context, context.FindViewById<View>(Resource.Id.ActiveApplicationList));
                                                     NotifyDataSetChanged();
                                                 }
                                             }

@@ -1,0 +1,205 @@
+// Stand-in for the Android host: views, view groups and the layout inflater that builds them from .axml files.
+using System;
+using System.Collections.Generic;
+using System.Linq;
+using System.Reflection;
+using System.Xml.Linq;
+using Android.Content;
+using Android.Graphics;
+using Android.Host;
+using Android.Webkit;
+using Android.Widget;
+using Java.Interop;
+
+namespace Android.Views
+{
+    public enum ViewStates
+    {
+        Visible = 0,
+        Invisible = 4,
+        Gone = 8
+    }
+
+    [Flags]
+    public enum WindowManagerFlags
+    {
+        Fullscreen = 0x400
+    }
+
+    public class Window
+    {
+        public void AddFlags(WindowManagerFlags flags) { }
+    }
+
+    public class View
+    {
+        internal readonly Context Owner;
+        internal int Id;
+        internal ViewGroup Parent;
+        internal string OnClickName; // android:onClick: an [Export] method of the activity
+
+        public View(Context context)
+        {
+            Owner = context;
+        }
+
+        public event EventHandler Click;
+
+        public bool HasOnClickListeners => Click != null || OnClickName != null;
+        public ViewStates Visibility { get; set; }
+        public float Alpha { get; set; } = 1;
+        public ViewGroup.LayoutParams LayoutParameters { get; set; } = new ViewGroup.LayoutParams();
+
+        // Nothing is drawn: colours and padding change nothing.
+        public void SetBackgroundColor(Color color) { }
+        public void SetPadding(int left, int top, int right, int bottom) { }
+
+        public T FindViewById<T>(int id) where T : View
+        {
+            return (T)FindViewById(id);
+        }
+
+        public View FindViewById(int id)
+        {
+            if (Id == id)
+                return this;
+            if (this is ViewGroup group)
+            {
+                foreach (View child in group.Children)
+                {
+                    View found = child.FindViewById(id);
+                    if (found != null)
+                        return found;
+                }
+            }
+            return null;
+        }
+
+        internal void PerformClick()
+        {
+            Click?.Invoke(this, EventArgs.Empty);
+            if (OnClickName != null)
+            {
+                MethodInfo method = Owner.GetType().GetMethods().First(m => m.GetCustomAttribute<ExportAttribute>()?.Name == OnClickName);
+                method.Invoke(Owner, new object[] { this });
+            }
+        }
+
+        /// <summary>
+        /// What the screen shows after the view's id and type; null for nothing.
+        /// </summary>
+        internal virtual string Describe()
+        {
+            return null;
+        }
+    }
+
+    public class ViewGroup : View
+    {
+        internal readonly List<View> Children = new List<View>();
+
+        public ViewGroup(Context context) : base(context)
+        {
+        }
+
+        public void AddView(View child)
+        {
+            if (child.Parent != null)
+                throw new InvalidOperationException("The specified child already has a parent.");
+            child.Parent = this;
+            Children.Add(child);
+        }
+
+        public void RemoveAllViews()
+        {
+            foreach (View child in Children)
+                child.Parent = null;
+            Children.Clear();
+        }
+
+        public class LayoutParams
+        {
+            public int Width { get; set; }
+            public int Height { get; set; }
+        }
+    }
+
+    /// <summary>
+    /// Builds views from Resources/layout/NAME.axml beside the app's assembly.
+    /// </summary>
+    public class LayoutInflater
+    {
+        private static readonly XNamespace Xmlns = "http://schemas.android.com/apk/res/android";
+        private readonly Context context;
+
+        internal LayoutInflater(Context context)
+        {
+            this.context = context;
+        }
+
+        /// <summary>
+        /// With a root the new views are added to it and the root is returned.
+        /// </summary>
+        public View Inflate(int resource, ViewGroup root)
+        {
+            View view = Build(DeviceHost.Layout(DeviceHost.Layouts[resource]));
+            if (root == null)
+                return view;
+            root.AddView(view);
+            return root;
+        }
+
+        private View Build(XElement e)
+        {
+            string name = e.Name.LocalName;
+            name = name.Substring(name.LastIndexOf('.') + 1);
+            View view = name == "include" ? Build(DeviceHost.Layout(Reference((string)e.Attribute("layout")))) : Create(name);
+            string id = (string)e.Attribute(Xmlns + "id");
+            string visibility = (string)e.Attribute(Xmlns + "visibility");
+            if (id != null)
+                view.Id = DeviceHost.IdOf(Reference(id));
+            if (visibility != null)
+                view.Visibility = visibility == "gone" ? ViewStates.Gone : visibility == "invisible" ? ViewStates.Invisible : ViewStates.Visible;
+            if (name == "include")
+                return view;
+            string text = (string)e.Attribute(Xmlns + "text");
+            string src = (string)e.Attribute(Xmlns + "src");
+            if (view is TextView textView && text != null)
+                textView.Text = text.StartsWith("@string/") ? DeviceHost.Values["string/" + Reference(text)] : text;
+            if (view is ImageView imageView && src != null)
+                imageView.Image = Reference(src);
+            view.OnClickName = (string)e.Attribute(Xmlns + "onClick");
+            if (view is ViewGroup group)
+            {
+                foreach (XElement child in e.Elements())
+                    group.AddView(Build(child));
+            }
+            return view;
+        }
+
+        private View Create(string name)
+        {
+            switch (name)
+            {
+                case "TextView": return new TextView(context);
+                case "EditText": return new EditText(context);
+                case "Button": return new Button(context);
+                case "ImageView": return new ImageView(context);
+                case "ImageButton": return new ImageButton(context);
+                case "LinearLayout": return new LinearLayout(context);
+                case "GridView": return new GridView(context);
+                case "ListView": return new ListView(context);
+                case "WebView": return new WebView(context);
+                default: return new ViewGroup(context);
+            }
+        }
+
+        /// <summary>
+        /// "@+id/NAME", "@layout/NAME", "@drawable/NAME" give NAME.
+        /// </summary>
+        private static string Reference(string value)
+        {
+            return value.Substring(value.IndexOf('/') + 1);
+        }
+    }
+}
