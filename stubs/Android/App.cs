@@ -1,6 +1,7 @@
 // Stand-in for the Android host: activities, the application object and dialogs (Android.App).
 using System;
 using System.Collections.Generic;
+using System.Threading;
 using Android.Content;
 using Android.Content.PM;
 using Android.Content.Res;
@@ -36,7 +37,6 @@ namespace Android.App
         protected internal virtual void OnPause() { }
         protected internal virtual void OnStop() { }
         protected internal virtual void OnRestart() { }
-        protected internal virtual void OnDestroy() { }
 
         public virtual void OnBackPressed()
         {
@@ -52,12 +52,7 @@ namespace Android.App
 
         public T FindViewById<T>(int id) where T : View
         {
-            return (T)FindViewById(id);
-        }
-
-        public View FindViewById(int id)
-        {
-            return Content?.FindViewById(id);
+            return (T)Content?.Seek(v => v.Id == id, false);
         }
 
         public void Finish()
@@ -67,7 +62,10 @@ namespace Android.App
 
         public void RunOnUiThread(Action action)
         {
-            DeviceHost.OnUi(action);
+            if (Thread.CurrentThread == DeviceHost.Ui?.Main)
+                action();
+            else
+                DeviceHost.Post(action);
         }
     }
 
@@ -89,21 +87,17 @@ namespace Android.App
     {
         internal string Title, Message, PositiveText, NegativeText;
         internal EventHandler<DialogClickEventArgs> Positive, Negative;
-        internal bool Cancelable = true;
         private Activity owner;
 
         internal void Open(Context context)
         {
-            DeviceHost.OnUi(() =>
-            {
-                owner = context as Activity ?? DeviceHost.Top;
-                owner?.Dialogs.Add(this);
-            });
+            owner = (Activity)context;
+            owner.Dialogs.Add(this);
         }
 
         public void Dismiss()
         {
-            DeviceHost.OnUi(() => owner?.Dialogs.Remove(this));
+            owner.Dialogs.Remove(this);
         }
 
         public class Builder
@@ -155,11 +149,11 @@ namespace Android.App
     /// </summary>
     public class ProgressDialog : AlertDialog
     {
-        public int Progress { get; set; }
+        public int Progress => 0;
 
         public static ProgressDialog Show(Context context, string title, string message)
         {
-            ProgressDialog dialog = new ProgressDialog { Title = title, Message = message, Cancelable = false };
+            ProgressDialog dialog = new ProgressDialog { Title = title, Message = message };
             dialog.Open(context);
             return dialog;
         }

@@ -3,7 +3,6 @@ using System;
 using System.Collections.Generic;
 using System.IO;
 using System.Text.Json;
-using System.Xml.Linq;
 using Android.App;
 using Android.Content;
 using Android.Content.PM;
@@ -25,28 +24,22 @@ namespace Android.Content
         public Context BaseContext => this;
         public string PackageName => (string)DeviceHost.Manifest.Attribute("package");
         public PackageManager PackageManager => new PackageManager();
-        public Resources Resources => DeviceHost.Resources;
+        public Resources Resources => new Resources();
 
         public object GetSystemService(string name)
         {
-            if (name == TelephonyService)
-                return new TelephonyManager();
-            if (name == ConnectivityService)
-                return new ConnectivityManager();
-            return null;
+            return name == TelephonyService ? new TelephonyManager() : new ConnectivityManager();
         }
 
         /// <summary>
         /// Only the connectivity change is broadcast: the receiver gets the current state at once
-        /// (posted) and at each `network on|off`, until its activity is destroyed.
+        /// (posted) and at each change by `network on|off`, until its activity is destroyed.
         /// </summary>
         public Intent RegisterReceiver(BroadcastReceiver receiver, IntentFilter filter)
         {
-            if (filter.Action != ConnectivityManager.ConnectivityAction)
-                return null;
             DeviceHost.Receivers.Add((this, receiver));
             DeviceHost.Broadcast(this, receiver);
-            return new Intent(filter.Action);
+            return null;
         }
 
         public void StartActivity(Type type)
@@ -63,26 +56,17 @@ namespace Android.Content
     public class Intent
     {
         internal readonly Type Component;
-        internal readonly string Action;
 
         public Intent(Context packageContext, Type type)
         {
             Component = type;
         }
-
-        internal Intent(string action)
-        {
-            Action = action;
-        }
     }
 
     public class IntentFilter
     {
-        internal readonly string Action;
-
         public IntentFilter(string action)
         {
-            Action = action;
         }
     }
 
@@ -142,8 +126,7 @@ namespace Android.Content.PM
     {
         public PackageInfo GetPackageInfo(string packageName, int flags)
         {
-            XNamespace android = "http://schemas.android.com/apk/res/android";
-            return new PackageInfo { VersionName = (string)DeviceHost.Manifest.Attribute(android + "versionName") };
+            return new PackageInfo { VersionName = (string)DeviceHost.Manifest.Attribute(DeviceHost.Xmlns + "versionName") };
         }
     }
 
@@ -200,7 +183,7 @@ namespace Android.Preferences
     /// The default shared preferences, kept as JSON in prefs.json in the device's data folder and
     /// written on each Commit.
     /// </summary>
-    internal sealed class SharedPreferences : ISharedPreferences
+    internal sealed class SharedPreferences : ISharedPreferences, ISharedPreferencesEditor
     {
         private readonly string file;
         private readonly Dictionary<string, string> values;
@@ -213,54 +196,28 @@ namespace Android.Preferences
 
         public ISharedPreferencesEditor Edit()
         {
-            return new Editor(this);
+            return this;
         }
 
         public string GetString(string key, string defValue)
         {
-            lock (values)
-                return values.TryGetValue(key, out string value) ? value : defValue;
+            return values.TryGetValue(key, out string value) ? value : defValue;
         }
 
-        private sealed class Editor : ISharedPreferencesEditor
+        public ISharedPreferencesEditor PutString(string key, string value)
         {
-            private readonly SharedPreferences prefs;
-            private readonly Dictionary<string, string> changes = new Dictionary<string, string>();
+            if (value == null)
+                values.Remove(key);
+            else
+                values[key] = value;
+            return this;
+        }
 
-            internal Editor(SharedPreferences prefs)
-            {
-                this.prefs = prefs;
-            }
-
-            public ISharedPreferencesEditor PutString(string key, string value)
-            {
-                changes[key] = value;
-                return this;
-            }
-
-            public bool Commit()
-            {
-                lock (prefs.values)
-                {
-                    foreach (KeyValuePair<string, string> change in changes)
-                    {
-                        if (change.Value == null)
-                            prefs.values.Remove(change.Key);
-                        else
-                            prefs.values[change.Key] = change.Value;
-                    }
-                    try
-                    {
-                        Directory.CreateDirectory(Path.GetDirectoryName(prefs.file));
-                        File.WriteAllText(prefs.file, JsonSerializer.Serialize(prefs.values));
-                        return true;
-                    }
-                    catch (IOException)
-                    {
-                        return false;
-                    }
-                }
-            }
+        public bool Commit()
+        {
+            Directory.CreateDirectory(Path.GetDirectoryName(file));
+            File.WriteAllText(file, JsonSerializer.Serialize(values));
+            return true;
         }
     }
 }

@@ -11,10 +11,7 @@ using System.Xml.Linq;
 using Android.App;
 using Android.Content;
 using Android.Content.PM;
-using Android.Content.Res;
-using Android.Net;
 using Android.Preferences;
-using Android.Runtime;
 using Android.Views;
 using Android.Widget;
 
@@ -33,9 +30,9 @@ namespace Android.Host
         internal static Looper Ui;
         internal static Type ResourceType;
         internal static Application Application;
-        internal static Resources Resources;
         internal static ISharedPreferences Preferences;
         internal static XElement Manifest;
+        internal static readonly XNamespace Xmlns = "http://schemas.android.com/apk/res/android";
         internal static bool NetworkOn;
         internal static readonly List<Activity> Stack = new List<Activity>();
         internal static readonly List<(Context Owner, BroadcastReceiver Receiver)> Receivers = new List<(Context, BroadcastReceiver)>();
@@ -51,14 +48,13 @@ namespace Android.Host
         /// </summary>
         public static void Launch(Assembly app)
         {
-            Stop();
             appDir = Path.GetDirectoryName(app.Location);
             ResourceType = app.GetTypes().First(t => t.Name == "Resource" && !t.IsNested);
             Layouts = Names("Layout");
             Drawables = Names("Drawable");
             Colors = Names("Color");
             IdNames = Names("Id");
-            Ids = ResourceType.GetNestedType("Id").GetFields().ToDictionary(f => f.Name, f => (int)f.GetValue(null));
+            Ids = IdNames.ToDictionary(p => p.Value, p => p.Key);
             Values = new Dictionary<string, string>();
             foreach (string file in Directory.GetFiles(Path.Combine(appDir, "Resources", "values"), "*.xml"))
             {
@@ -68,9 +64,7 @@ namespace Android.Host
             Manifest = XElement.Load(Path.Combine(appDir, "Properties", "AndroidManifest.xml"));
             Preferences = new SharedPreferences(Path.Combine(DataFolder, "prefs.json"));
             Application = new Application();
-            Resources = new Resources();
             NetworkOn = true;
-            ResourceIdManager.UpdateIdValues();
             Ui = new Looper();
             Type main = app.GetTypes().First(t => t.GetCustomAttribute<ActivityAttribute>()?.MainLauncher == true);
             Post(() => Start(main));
@@ -130,8 +124,6 @@ namespace Android.Host
         /// </summary>
         public static string Screen()
         {
-            if (Ui == null)
-                return "== none\n";
             StringBuilder screen = new StringBuilder();
             Ui.Send(_ =>
             {
@@ -175,7 +167,10 @@ namespace Android.Host
                 case "show":
                     return;
                 case "network":
-                    NetworkOn = command[1] == "on";
+                    bool on = command[1] == "on";
+                    if (on == NetworkOn)
+                        return;
+                    NetworkOn = on;
                     foreach ((Context owner, BroadcastReceiver receiver) in Receivers)
                         Broadcast(owner, receiver);
                     return;
@@ -190,7 +185,7 @@ namespace Android.Host
                 case "back":
                     if (dialog == null)
                         top.OnBackPressed();
-                    else if (dialog.Cancelable)
+                    else if (!(dialog is ProgressDialog))
                         dialog.Dismiss();
                     return;
             }
@@ -217,7 +212,7 @@ namespace Android.Host
                 else if (list.TapItem(position))
                     return;
                 else
-                    view = Seek(row, v => v.HasOnClickListeners) ?? row;
+                    view = row.Seek(v => v.HasOnClickListeners, true) ?? row;
             }
             view.PerformClick();
         }
@@ -226,25 +221,7 @@ namespace Android.Host
         {
             if (!Ids.TryGetValue(name, out int id))
                 throw new InvalidOperationException("no id " + name);
-            return Seek(root, v => v.Id == id) ?? throw new InvalidOperationException("no visible view " + name);
-        }
-
-        /// <summary>
-        /// The first visible view that matches, depth-first.
-        /// </summary>
-        private static View Seek(View view, Func<View, bool> match)
-        {
-            if (view == null || view.Visibility != ViewStates.Visible)
-                return null;
-            if (match(view))
-                return view;
-            foreach (View child in (view as ViewGroup)?.Children ?? new List<View>())
-            {
-                View found = Seek(child, match);
-                if (found != null)
-                    return found;
-            }
-            return null;
+            return root?.Seek(v => v.Id == id, true) ?? throw new InvalidOperationException("no visible view " + name);
         }
 
         /// <summary>
@@ -263,17 +240,9 @@ namespace Android.Host
             Ui?.Post(_ => action(), null);
         }
 
-        internal static void OnUi(Action action)
-        {
-            if (Ui != null && Thread.CurrentThread == Ui.Main)
-                action();
-            else
-                Post(action);
-        }
-
         internal static void Broadcast(Context owner, BroadcastReceiver receiver)
         {
-            Post(() => receiver.OnReceive(owner, new Intent(ConnectivityManager.ConnectivityAction)));
+            Post(() => receiver.OnReceive(owner, new Intent(owner, null)));
         }
 
         /// <summary>
@@ -329,26 +298,12 @@ namespace Android.Host
             }
             if (wasTop)
                 activity.OnStop();
-            activity.OnDestroy();
             Receivers.RemoveAll(r => r.Owner == activity);
         }
 
         internal static XElement Layout(string name)
         {
             return XElement.Load(Path.Combine(appDir, "Resources", "layout", name + ".axml"));
-        }
-
-        /// <summary>
-        /// A name missing from the app's Resource.Id gets a new number.
-        /// </summary>
-        internal static int IdOf(string name)
-        {
-            if (!Ids.TryGetValue(name, out int id))
-            {
-                Ids[name] = id = 0x7f7f0000 + Ids.Count;
-                IdNames[id] = name;
-            }
-            return id;
         }
 
         private static Dictionary<int, string> Names(string kind)
@@ -401,11 +356,6 @@ namespace Android.Host
 
         public override void Send(SendOrPostCallback d, object state)
         {
-            if (Thread.CurrentThread == Main)
-            {
-                d(state);
-                return;
-            }
             using (ManualResetEventSlim done = new ManualResetEventSlim())
             {
                 Post(_ =>
@@ -431,11 +381,6 @@ namespace Android.Host
         public override void OperationCompleted()
         {
             Interlocked.Decrement(ref Work);
-        }
-
-        public override SynchronizationContext CreateCopy()
-        {
-            return this;
         }
     }
 }

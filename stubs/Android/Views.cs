@@ -48,7 +48,7 @@ namespace Android.Views
         public bool HasOnClickListeners => Click != null || OnClickName != null;
         public ViewStates Visibility { get; set; }
         public float Alpha { get; set; } = 1;
-        public ViewGroup.LayoutParams LayoutParameters { get; set; } = new ViewGroup.LayoutParams();
+        public ViewGroup.LayoutParams LayoutParameters { get; } = new ViewGroup.LayoutParams();
 
         // Nothing is drawn: colours and padding change nothing.
         public void SetBackgroundColor(Color color) { }
@@ -56,21 +56,23 @@ namespace Android.Views
 
         public T FindViewById<T>(int id) where T : View
         {
-            return (T)FindViewById(id);
+            return (T)Seek(v => v.Id == id, false);
         }
 
-        public View FindViewById(int id)
+        /// <summary>
+        /// The first view of the tree that matches, depth-first; only visible ones if asked.
+        /// </summary>
+        internal View Seek(Func<View, bool> match, bool visibleOnly)
         {
-            if (Id == id)
+            if (visibleOnly && Visibility != ViewStates.Visible)
+                return null;
+            if (match(this))
                 return this;
-            if (this is ViewGroup group)
+            foreach (View child in (this as ViewGroup)?.Children ?? new List<View>())
             {
-                foreach (View child in group.Children)
-                {
-                    View found = child.FindViewById(id);
-                    if (found != null)
-                        return found;
-                }
+                View found = child.Seek(match, visibleOnly);
+                if (found != null)
+                    return found;
             }
             return null;
         }
@@ -129,7 +131,6 @@ namespace Android.Views
     /// </summary>
     public class LayoutInflater
     {
-        private static readonly XNamespace Xmlns = "http://schemas.android.com/apk/res/android";
         private readonly Context context;
 
         internal LayoutInflater(Context context)
@@ -137,16 +138,9 @@ namespace Android.Views
             this.context = context;
         }
 
-        /// <summary>
-        /// With a root the new views are added to it and the root is returned.
-        /// </summary>
         public View Inflate(int resource, ViewGroup root)
         {
-            View view = Build(DeviceHost.Layout(DeviceHost.Layouts[resource]));
-            if (root == null)
-                return view;
-            root.AddView(view);
-            return root;
+            return Build(DeviceHost.Layout(DeviceHost.Layouts[resource]));
         }
 
         private View Build(XElement e)
@@ -154,21 +148,18 @@ namespace Android.Views
             string name = e.Name.LocalName;
             name = name.Substring(name.LastIndexOf('.') + 1);
             View view = name == "include" ? Build(DeviceHost.Layout(Reference((string)e.Attribute("layout")))) : Create(name);
-            string id = (string)e.Attribute(Xmlns + "id");
-            string visibility = (string)e.Attribute(Xmlns + "visibility");
+            string id = (string)e.Attribute(DeviceHost.Xmlns + "id");
+            string visibility = (string)e.Attribute(DeviceHost.Xmlns + "visibility");
             if (id != null)
-                view.Id = DeviceHost.IdOf(Reference(id));
+                view.Id = DeviceHost.Ids[Reference(id)];
             if (visibility != null)
                 view.Visibility = visibility == "gone" ? ViewStates.Gone : visibility == "invisible" ? ViewStates.Invisible : ViewStates.Visible;
             if (name == "include")
                 return view;
-            string text = (string)e.Attribute(Xmlns + "text");
-            string src = (string)e.Attribute(Xmlns + "src");
+            string text = (string)e.Attribute(DeviceHost.Xmlns + "text");
             if (view is TextView textView && text != null)
-                textView.Text = text.StartsWith("@string/") ? DeviceHost.Values["string/" + Reference(text)] : text;
-            if (view is ImageView imageView && src != null)
-                imageView.Image = Reference(src);
-            view.OnClickName = (string)e.Attribute(Xmlns + "onClick");
+                textView.Text = text;
+            view.OnClickName = (string)e.Attribute(DeviceHost.Xmlns + "onClick");
             if (view is ViewGroup group)
             {
                 foreach (XElement child in e.Elements())
@@ -195,7 +186,7 @@ namespace Android.Views
         }
 
         /// <summary>
-        /// "@+id/NAME", "@layout/NAME", "@drawable/NAME" give NAME.
+        /// "@+id/NAME", "@layout/NAME" give NAME.
         /// </summary>
         private static string Reference(string value)
         {

@@ -111,7 +111,6 @@ namespace Android.Widget
     public class AdapterView : ViewGroup
     {
         private BaseAdapter adapter;
-        private bool refreshing;
 
         public AdapterView(Context context) : base(context)
         {
@@ -121,7 +120,6 @@ namespace Android.Widget
 
         public BaseAdapter Adapter
         {
-            get { return adapter; }
             set
             {
                 adapter?.Views.Remove(this);
@@ -136,12 +134,8 @@ namespace Android.Widget
         /// </summary>
         internal void Refresh()
         {
-            if (refreshing)
-                return;
-            refreshing = true;
             DeviceHost.Post(() =>
             {
-                refreshing = false;
                 RemoveAllViews();
                 for (int i = 0; adapter != null && i < adapter.Count; i++)
                 {
