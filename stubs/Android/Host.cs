@@ -284,20 +284,22 @@ namespace Android.Host
 
         internal static void Finish(Activity activity)
         {
-            if (!Stack.Contains(activity))
-                return;
-            bool wasTop = activity == Top;
-            if (wasTop)
-                activity.OnPause();
-            Stack.Remove(activity);
-            if (wasTop && Top != null)
+            if (activity != Top)
             {
-                Top.OnRestart();
-                Top.OnStart();
-                Top.OnResume();
+                Stack.Remove(activity);
             }
-            if (wasTop)
+            else
+            {
+                activity.OnPause();
+                Stack.Remove(activity);
+                if (Top != null)
+                {
+                    Top.OnRestart();
+                    Top.OnStart();
+                    Top.OnResume();
+                }
                 activity.OnStop();
+            }
             Receivers.RemoveAll(r => r.Owner == activity);
         }
 

@@ -75,8 +75,7 @@ namespace Cyrabex.Tests
                 phone.Restart();
                 Assert.Contains("\"The PIN is incorrect.\"", phone.Do("type textPinLogin 9999", "tap btnPinLogin"));
                 phone.Do("ok");
-                using (var client = new System.Net.WebClient())
-                    client.DownloadString(Phone.ServiceUrl + "/api/sso/logout?access_token=" + token);
+                Phone.CallService("logout", token);
                 var screen = phone.Do("type textPinLogin 1234", "tap btnPinLogin");
                 Assert.StartsWith("== ApplicationListActivity", screen);
                 Assert.NotEqual(token, CommonAccess.AccessToken);

@@ -85,12 +85,17 @@ namespace Cyrabex.Tests
         }
 
         /// <summary>
-        /// Whether the service still takes the token of the last sign-in.
+        /// Calls a method of the service for the token, as another client of the service would.
         /// </summary>
-        public static bool IsTokenAlive(string token)
+        public static string CallService(string method, string token)
         {
             using (var client = new WebClient())
-                return client.DownloadString(ServiceUrl + "/api/sso/isTokenAlive?access_token=" + token) == "true";
+                return client.DownloadString(ServiceUrl + "/api/sso/" + method + "?access_token=" + token);
+        }
+
+        public static bool IsTokenAlive(string token)
+        {
+            return CallService("isTokenAlive", token) == "true";
         }
 
         public void Dispose()

@@ -77,8 +77,7 @@ namespace Cyrabex.Tests
             using (var phone = new Phone())
             {
                 phone.ToDashboard();
-                using (var client = new System.Net.WebClient())
-                    client.DownloadString(Phone.ServiceUrl + "/api/sso/logout?access_token=" + CommonAccess.AccessToken);
+                Phone.CallService("logout", CommonAccess.AccessToken);
                 var screen = phone.Do("tap gridView1/0");
                 Assert.Contains("\"" + CommonAccess.ExceptionMessage + "\"", screen);
                 Assert.DoesNotContain("Signed in", screen);
