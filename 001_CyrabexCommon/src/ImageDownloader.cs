@@ -8,7 +8,8 @@ using System.Threading.Tasks;
 namespace Cyrabex.Common
 {
     /// <summary>
-    /// Downloads each image once and keeps it; at most maxConcurrentDownloads run at once.
+    /// Downloads each image once and keeps it, trying a failed one again; at most
+    /// maxConcurrentDownloads run at once.
     /// Continuations stay on the caller's SynchronizationContext.
     /// </summary>
     public abstract class ImageDownloader
@@ -36,7 +37,7 @@ namespace Cyrabex.Common
         {
             lock (images)
             {
-                if (!images.TryGetValue(uri, out var task))
+                if (!images.TryGetValue(uri, out var task) || task.IsFaulted)
                     images[uri] = task = DownloadAsync(uri);
                 return task;
             }

@@ -13,16 +13,14 @@ namespace Cyrabex.Common
             // Drops the last character of the web-service end path before appending it, so the
             // probe address is the server plus that shortened path.
             var validUrlString = (url.Trim() + "/" + CommonAccess.WebServiceEndUrl.Substring(0, CommonAccess.WebServiceEndUrl.Length - 1)).Trim();
-            if(Uri.IsWellFormedUriString(validUrlString, UriKind.Absolute)){
+            if(Uri.IsWellFormedUriString(validUrlString, UriKind.Absolute) || Uri.IsWellFormedUriString("https://" + validUrlString, UriKind.Absolute)){
                 if(validUrlString.Substring(0,4) != "http"){
                     validUrlString = "https://" +validUrlString;
                     url = ("https://" + url.Trim()).Trim();
 	            }
 
 			    var webclient = new WebClient();
-                webclient.DownloadStringAsync(new Uri(validUrlString));
-                // The handler is attached after the download starts; if completion is raised
-                // before this line runs, no result is reported.
+                // The handler is attached before the download starts, so no completion is missed.
                 webclient.DownloadStringCompleted += (sender, e) => {
                 
                     if(e.Error == null){
@@ -37,6 +35,7 @@ namespace Cyrabex.Common
                         return;
                     }
                 };
+                webclient.DownloadStringAsync(new Uri(validUrlString));
             }else{ 
                  // Malformed input fails at once without a network call, with the same message as
                  // an unreachable server.

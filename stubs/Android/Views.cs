@@ -48,6 +48,7 @@ namespace Android.Views
         public bool HasOnClickListeners => Click != null || OnClickName != null;
         public ViewStates Visibility { get; set; }
         public float Alpha { get; set; } = 1;
+        public object Tag { get; set; }
         public ViewGroup.LayoutParams LayoutParameters { get; } = new ViewGroup.LayoutParams();
 
         // Nothing is drawn: colours and padding change nothing.

@@ -145,7 +145,7 @@ namespace SsoServer
             view["CredentialsPopulated"] = (bool)user["Apps"][app["Id"].ToString()];
             view["TargetUser"] = (string)user["ADUser"];
             foreach (var field in new[] { "CallBackUrl", "TargetSiteUrl", "SmallImageFileName" })
-                view[field] = BaseUrl + app[field];
+                view[field] = (string)app[field] == "" ? "" : BaseUrl + app[field];
             return view;
         }
 

@@ -140,7 +140,8 @@ namespace Cyrabex.Tests
                 Assert.Contains("activeapplist/1/activeviewname [TextView] \"Timesheets\"", phone.Screen);
                 Assert.Contains("title=\"Signed in to Expense Desk as Alice Archer\"", phone.Do("tap activeapplist/0"));
                 Assert.Contains("\"" + CommonAccess.CloseActiveAppMessage + "\"", phone.Do("tap btnActiveAppMenu", "tap activeapplist/1/CloseApp"));
-                var screen = phone.Do("ok", "back", "tap btnActiveAppMenu", "tap activeapplist/0/CloseApp", "ok");
+                Assert.Contains("title=\"Signed in to Expense Desk as Alice Archer\"", phone.Do("ok", "tap btnActiveAppMenu", "tap activeapplist/0"));
+                var screen = phone.Do("back", "tap btnActiveAppMenu", "tap activeapplist/0/CloseApp", "ok");
                 Assert.StartsWith("== ApplicationListActivity", screen);
                 Assert.DoesNotContain("infoicon", screen);
                 Assert.DoesNotContain("FooterView", screen);
@@ -184,7 +185,8 @@ namespace Cyrabex.Tests
             {
                 phone.ToDashboard();
                 var token = CommonAccess.AccessToken;
-                Assert.StartsWith("== LoginActivity", phone.Do("tap LogoutMenu", "tap btnlogout", "ok"));
+                Assert.DoesNotContain("dialog", phone.Do("tap LogoutMenu", "tap btnlogout", "network off", "ok"));
+                Assert.StartsWith("== LoginActivity", phone.Do("network on", "tap LogoutMenu", "tap btnlogout", "ok"));
                 Assert.False(Phone.IsTokenAlive(token));
                 Assert.StartsWith("== LoginActivity", phone.Restart());
             }

@@ -1,5 +1,7 @@
 using System;
 using System.Collections.Generic;
+using System.Net;
+using System.Net.Sockets;
 using System.Threading.Tasks;
 using Cyrabex.Android.Common;
 using Cyrabex.Common;
@@ -26,6 +28,36 @@ namespace Cyrabex.Tests
                 var screen = phone.Do("type textDomain CYRABEX", "type textUsername " + user, "type textPassword alice-pass",
                     "type textServiceUrl " + (serviceUrl ?? Phone.ServiceUrl), "tap btnLogin");
                 Assert.Contains("\"" + message + "\"", screen);
+            }
+        }
+
+        [Fact]
+        public void SignInTriesAddressWithoutSchemeOverHttps()
+        {
+            var listener = new TcpListener(IPAddress.Loopback, 0);
+            listener.Start();
+            var firstByte = Task.Run(() =>
+            {
+                using (var client = listener.AcceptTcpClient())
+                    return client.GetStream().ReadByte();
+            });
+            using (var phone = new Phone())
+                Assert.Contains("\"" + CommonAccess.InvalidServiceURLMessage + "\"", phone.SignIn(serviceUrl: "127.0.0.1:" + ((IPEndPoint)listener.LocalEndpoint).Port));
+            listener.Stop();
+            // 0x16 opens a TLS handshake.
+            Assert.Equal(0x16, firstByte.Result);
+        }
+
+        [Fact]
+        public void SignOutWithDeadTokenShowsMessage()
+        {
+            using (var phone = new Phone())
+            {
+                phone.ToDashboard();
+                Phone.CallService("logout", CommonAccess.AccessToken);
+                var screen = phone.Do("tap LogoutMenu", "tap btnlogout", "ok");
+                Assert.Contains("\"" + CommonAccess.ExceptionMessage + "\"", screen);
+                Assert.DoesNotContain("Please wait", screen);
             }
         }
 
@@ -106,6 +138,10 @@ namespace Cyrabex.Tests
             Assert.Same(first, downloader.GetImageAsync(uri));
             Assert.NotNull(await first);
             Assert.True(downloader.HasLocallyCachedCopy(uri));
+            var unreachable = new Uri("http://127.0.0.1:1/logo.png");
+            var failed = downloader.GetImageAsync(unreachable);
+            await Assert.ThrowsAnyAsync<Exception>(() => failed);
+            Assert.NotSame(failed, downloader.GetImageAsync(unreachable));
         }
 
         [Fact]

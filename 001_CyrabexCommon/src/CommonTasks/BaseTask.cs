@@ -1,4 +1,3 @@
-using System;
 using Cyrabex.Common.ServiceCenter;
 
 namespace Cyrabex.Common.CommonTasks
@@ -18,7 +17,7 @@ namespace Cyrabex.Common.CommonTasks
         /// </summary>
         protected void Get<T>(ActionResponse<T> response, string token, DataFilledCompletedHandler done)
         {
-            response.RestParams["access_token"] = Uri.EscapeDataString(token ?? string.Empty);
+            response.RestParams["access_token"] = token;
             response.DataFilledCompleted = done;
             response.ErrorOccurred = ex => OnProcessComplete(string.Empty, CommonAccess.ExceptionMessage, response);
             ServiceCallManager.GetData(response);

@@ -1,4 +1,3 @@
-using System;
 using Cyrabex.Common.ServiceCenter;
 
 namespace Cyrabex.Common.CommonTasks
@@ -16,7 +15,7 @@ namespace Cyrabex.Common.CommonTasks
         public void GetGfsEncryptData(string token, string signature, int type)
         {
             var response = new GfsEncryptResponse();
-            response.RestParams["signature"] = Uri.EscapeDataString(signature ?? string.Empty);
+            response.RestParams["signature"] = signature;
             response.RestParams["type"] = type.ToString();
             Get(response, token, () =>
             {

@@ -28,7 +28,7 @@ namespace Cyrabex.Common.ServiceCenter
         {
 	        var webClient = new WebClient();
 	        // The method name is a format string filled from args, then the dictionary is appended
-	        // as a query string; keys and values are not URL-escaped.
+	        // as a query string with its values URL-escaped.
 	        var url = AppendDataToUrlQueryString(RequestURL + string.Format(methodName, args), data);
 	        webClient.OpenReadCompleted += completedEventHandler;
 	        webClient.OpenReadAsync(new Uri(url));
@@ -46,6 +46,9 @@ namespace Cyrabex.Common.ServiceCenter
 		    // Unlike GET, the method name is appended without formatting, so placeholders in it
 		    // stay literal.
 		    var url = RequestURL + methodName;
+		    // A token goes as the access_token query value, as it does on the GET calls.
+		    if (!string.IsNullOrEmpty(Token))
+			    url = AppendDataToUrlQueryString(url, new Dictionary<string, string> { { "access_token", Token } });
             webClient.UploadStringAsync(new Uri (url), RequestMethodType.POST.ToString(), body);
         }
 
@@ -60,7 +63,7 @@ namespace Cyrabex.Common.ServiceCenter
 	        {
 		        foreach (var kp in parameters)
 		        {
-			        requestParam.AppendFormat("&{0}={1}", kp.Key, kp.Value);
+			        requestParam.AppendFormat("&{0}={1}", kp.Key, Uri.EscapeDataString(kp.Value ?? string.Empty));
 		        }
 		        if (requestParam.Length > 0)
 		        {

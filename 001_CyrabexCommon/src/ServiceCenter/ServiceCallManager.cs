@@ -72,8 +72,7 @@ namespace Cyrabex.Common.ServiceCenter
             else
                 client = new RestServiceHelper();
 
-            // The token is stored on the client, but PostJson sends no header from it, so this
-            // overload posts the same request as the one without a token.
+            // PostJson sends the token with the request.
             client.Token = authToken;
             
 			client.PostJson(response.MethodName, request,response.ClientRequestCompleted);

@@ -86,15 +86,13 @@ namespace Cyrabex.Android.Activities
 
                 WebView view = null;
 
-                // Looks the app up by id, but the view is then fetched by URL with Single, which
-                // throws when zero or several entries share that URL; the catch below swallows it
-                // and leaves the layout unchanged.
+                // Looks the app up by id and brings back the view cached on it.
                 var checkInstance = (InstanceManager.ActiveAppList.Where(x => x.appId == InstanceManager.LastInstanceStored.Id)).FirstOrDefault();
 
                 if (checkInstance != null && checkInstance.webview != null)
                 {
                     // If webview is already open bring webview back
-                    view = InstanceManager.ActiveAppList.Single(x => x.url == InstanceManager.LastInstanceStored.Url).webview;
+                    view = checkInstance.webview;
                     // A WebView can have only one parent, so the container is emptied before the
                     // cached view is re-attached.
                     FindViewById<LinearLayout>(Resource.Id.web_view).RemoveAllViews();
@@ -159,7 +157,7 @@ namespace Cyrabex.Android.Activities
                     {
                         web_view.SetWebViewClient(new MyWebViewClient(web_view, InstanceManager.LastInstanceStored.Url, InstanceManager.LastInstanceStored.callBackUrl, gfsEncryptTask.Data, InstanceManager.LastInstanceStored.Signature, e, Context));
 
-                        var checkInstance = (InstanceManager.ActiveAppList.Where(x => x.url == InstanceManager.LastInstanceStored.Url)).FirstOrDefault();
+                        var checkInstance = (InstanceManager.ActiveAppList.Where(x => x.appId == InstanceManager.LastInstanceStored.Id)).FirstOrDefault();
 
                         if (checkInstance != null)
                         {

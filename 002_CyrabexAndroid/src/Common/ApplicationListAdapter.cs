@@ -120,15 +120,21 @@ namespace Cyrabex.Android.Common
                             if (!DownloadedLogoImageHistory.Contains(imageUrl))
                             {
                                 DownloadedLogoImageHistory.Add(imageUrl);
+                                // A tile drawn again meanwhile is a new view, so the grid is redrawn
+                                // from the cached copy; a failed download is tried again on the next
+                                // redraw.
                                 imageDownloader.GetImageAsync(uri).ContinueWith(t =>
                                 {
                                     if (t.Exception == null && t.Result != null)
                                     {
                                         view.FindViewById<ImageView>(Resource.Id.imagelogo).SetImageBitmap((Bitmap)t.Result);
+                                        NotifyDataSetChanged();
                                     }
                                     else
                                     {
                                         view.FindViewById<ImageView>(Resource.Id.imagelogo).SetImageResource(Resource.Drawable.DefaultLogo);
+                                        lock (_lock)
+                                            DownloadedLogoImageHistory.Remove(imageUrl);
                                     }
                                 }, TaskScheduler.FromCurrentSynchronizationContext());
                             }

@@ -14,14 +14,14 @@ namespace Cyrabex.Android.Common
 
         }
 
-        public void onCreate()
+        public override void OnCreate()
         {
             base.OnCreate();
-            context = getAppContext();
+            context = this;
         }
 
         /// <summary>
-        /// Returns the static context field, which stays null until something assigns it.
+        /// Returns the application once it is created, and null before.
         /// </summary>
         public static Context getAppContext()
         {

@@ -95,48 +95,50 @@ namespace Cyrabex.Android.Common
 
         /// <summary>
         /// On a "success" reply whose data is 0, clears the stored PIN and token, resets the app
-        /// lists and returns to the login screen. Any other message is shown in a dialog.
+        /// lists and returns to the login screen. Any other reply or message is shown in a dialog.
+        /// Offline it does nothing.
         /// </summary>
         internal static void LogoutMethod(Activity Activity, ProgressDialog progressDialog)
         {
-            progressDialog = ProgressDialog.Show(Activity, string.Empty, "Please wait...");
             LogoutTask mytask = new LogoutTask();
             try
             {
                 if (UICommon.IsInternetAvailable)
                 {
+                    progressDialog = ProgressDialog.Show(Activity, string.Empty, "Please wait...");
                     mytask.Logout(Utilities.GetString(KeyBox.Token, Activity));
                     mytask.UIEventEnd += (e) =>
                     {
                         if (e.Message == "success")
                         {
-                            if (e.Response != null)
+                            if (progressDialog != null)
+                                progressDialog.Dismiss();
+                            LogoutResponse response = e.Response as LogoutResponse;
+                            if (response != null && response.data == 0)
                             {
-                                LogoutResponse response = e.Response as LogoutResponse;
-                                if (response.data == 0)
+                                Utilities.PutString(KeyBox.PIN, null, Activity);
+                                Utilities.PutString(KeyBox.Token, null, Activity);
+
+                                // Must run before the two Clear calls. Each active app's entry
+                                // in ApplicationList is marked inactive while ActiveAppList
+                                // still lists it.
+                                foreach (var item in InstanceManager.ActiveAppList)
                                 {
-                                    Utilities.PutString(KeyBox.PIN, null, Activity);
-                                    Utilities.PutString(KeyBox.Token, null, Activity);
-
-                                    if (progressDialog != null)
-                                        progressDialog.Dismiss();
-                                    // Must run before the two Clear calls. Each active app's entry
-                                    // in ApplicationList is marked inactive while ActiveAppList
-                                    // still lists it.
-                                    foreach (var item in InstanceManager.ActiveAppList)
-                                    {
-                                        if (InstanceManager.ApplicationList.Where(x => x.ssoInstanceView.Id == item.appId).FirstOrDefault() != null)
-                                            InstanceManager.ApplicationList.Where(x => x.ssoInstanceView.Id == item.appId).FirstOrDefault().IsActive = false;
-                                    }
-                                    InstanceManager.ActiveAppList.Clear();
-                                    InstanceManager.ApplicationList.Clear();
-
-                                    // Finish follows StartActivity so Back cannot return to a
-                                    // signed-out screen.
-                                    Activity.StartActivity(typeof(Cyrabex.Android.Activities.LoginActivity));
-                                    Activity.Finish();
+                                    if (InstanceManager.ApplicationList.Where(x => x.ssoInstanceView.Id == item.appId).FirstOrDefault() != null)
+                                        InstanceManager.ApplicationList.Where(x => x.ssoInstanceView.Id == item.appId).FirstOrDefault().IsActive = false;
                                 }
+                                InstanceManager.ActiveAppList.Clear();
+                                InstanceManager.ApplicationList.Clear();
+
+                                // Finish follows StartActivity so Back cannot return to a
+                                // signed-out screen.
+                                Activity.StartActivity(typeof(Cyrabex.Android.Activities.LoginActivity));
+                                Activity.Finish();
                             }
+                            else
+                                UICommon.ShowOkMessage(CommonAccess.ExceptionMessage, Activity, (object s1, global::Android.Content.DialogClickEventArgs e1) =>
+                                {
+                                }, "Cyrabex SSO");
                         }
                         else
                         {
@@ -159,7 +161,11 @@ namespace Cyrabex.Android.Common
             }
             catch (Exception ex)
             {
-
+                if (progressDialog != null)
+                    progressDialog.Dismiss();
+                UICommon.ShowOkMessage(CommonAccess.ExceptionMessage, Activity, (object s1, global::Android.Content.DialogClickEventArgs e1) =>
+                {
+                }, "Cyrabex SSO");
             }
         }
 
@@ -167,18 +173,18 @@ namespace Cyrabex.Android.Common
         /// Signs in and stores the credentials on success. From LoginActivity it moves to PIN
         /// setup. From PINActivity it clears the stored PIN, saves the new token and service URL,
         /// and reloads the application list. Everything runs on the UI thread, which
-        /// ProgressDialog.Show requires.
+        /// ProgressDialog.Show requires. Offline it does nothing.
         /// </summary>
         public static void LoginMethod(string domain, string username, string password, string serviceUrl, ProgressDialog progressDialog, Activity activity)
         {
             activity.RunOnUiThread(() =>
             {
-                progressDialog = ProgressDialog.Show(activity, string.Empty, "Please wait...");
                 LoginTask loginTask = new LoginTask();
                 try
                 {
                     if (UICommon.IsInternetAvailable)
                     {
+                        progressDialog = ProgressDialog.Show(activity, string.Empty, "Please wait...");
                         // The handler is attached before LoginButtonClick, so a completion raised
                         // during that call is still received.
                         loginTask.UIEventEnd += (e) =>
@@ -186,6 +192,7 @@ namespace Cyrabex.Android.Common
 
                             if (e.Message == "success")
                             {
+                                progressDialog.Dismiss();
                                 if (e.Response != null)
                                 {
                                     TokenResponse Response = e.Response as TokenResponse;
@@ -248,7 +255,12 @@ namespace Cyrabex.Android.Common
                 }
                 catch (Exception c)
                 {
+                    if (progressDialog != null)
+                        progressDialog.Dismiss();
+                    UICommon.ShowOkMessage(CommonAccess.ExceptionMessage, activity, (object s1, DialogClickEventArgs e1) =>
+                    {
 
+                    }, "Cyrabex SSO");
                 }
             });
         }

@@ -65,8 +65,6 @@ namespace Cyrabex.Android.Common.Adapters
                 {
                     view = context.LayoutInflater.Inflate(Resource.Layout.ActiveApplicationListItem, null);
                 }
-                // Without a logo URL no click handlers are attached, so the row cannot be reopened
-                // or closed.
                 if (!string.IsNullOrEmpty(appInstance.imageUrl))
                 {
                     Uri uri = new Uri(appInstance.imageUrl);
@@ -83,10 +81,20 @@ namespace Cyrabex.Android.Common.Adapters
                             if (!DownloadedLogoImageHistory.Contains(appInstance.imageUrl))
                             {
                                 DownloadedLogoImageHistory.Add(appInstance.imageUrl);
-                                // The continuation runs on the UI thread; it updates whichever row
-                                // the recycled view shows by then.
+                                // The continuation runs on the UI thread; a failed download is tried
+                                // again on the next redraw, and the logo is set only while the
+                                // recycled view still shows this application.
                                 imageDownloader.GetImageAsync(uri).ContinueWith(t =>
                                 {
+                                    if (t.Exception != null || t.Result == null)
+                                    {
+                                        lock (_lock)
+                                            DownloadedLogoImageHistory.Remove(appInstance.imageUrl);
+                                    }
+                                    if (view.FindViewById<TextView>(Resource.Id.activeviewname).Text != appInstance.appName)
+                                    {
+                                        return;
+                                    }
                                     if (t.Exception == null && t.Result != null)
                                     {
                                         view.FindViewById<ImageView>(Resource.Id.activeviewimage).SetImageBitmap((Bitmap)t.Result);
@@ -99,92 +107,96 @@ namespace Cyrabex.Android.Common.Adapters
                             }
                         }
                     }
-
-                    activeappselecteditem = view.FindViewById<LinearLayout>(Resource.Id.activeappselecteditem);
-                    // A recycled view keeps its first handlers, which captured the position it was
-                    // first built for, so a tap acts on that index.
-                    if (!activeappselecteditem.HasOnClickListeners)
-                    {
-                        activeappselecteditem.Click += (sender, e) =>
-                        {
-                            context.RunOnUiThread(() =>
-                            {
-                                var visibleAppInstance = ApplicationDetailList[position];
-                                if (visibleAppInstance != null)
-                                {
-                                    Intent intent = new Intent(context, typeof(WebviewActivity));
-
-                                    // LastInstanceStored tells the web view which URL and
-                                    // signature to open.
-                                    InstanceManager.LastInstanceStored.Url = visibleAppInstance.url;
-                                    InstanceManager.LastInstanceStored.Signature = visibleAppInstance.signatureKey;
-                                    context.StartActivity(intent);
-                                }
-                            });
-                        };
-
-                    }
-
-                    CloseAppButton = view.FindViewById<ImageView>(Resource.Id.CloseApp);
-                    if (!CloseAppButton.HasOnClickListeners)
-                    {
-                        CloseAppButton.Click += (sender, e) =>
-                        {
-                            context.RunOnUiThread(() =>
-                            {
-                                var itemToRemove = ApplicationDetailList[position];
-                                if (itemToRemove != null)
-                                {
-                                    UICommon.ShowOkCancelMessage(CommonAccess.CloseActiveAppMessage, context, (s1, e1) => {
-                                        CloseActiveAppSession(itemToRemove.appId);
-                                        var acadapterList = InstanceManager.ActiveAppList;
-                                        // Count is never negative, so this block always runs.
-                                        if (acadapterList.Count >= 0)
-                                        {
-
-
-                                            var appToClose = InstanceManager.ApplicationList
-.Where(x => x.ssoInstanceView.Id == itemToRemove.appId).FirstOrDefault();
-                                            if (appToClose != null)
-                                            {
-                                                appToClose.IsActive = false;
-                                                string lastinstanceUrl = InstanceManager.LastInstanceStored.Url;
-                                                // Closing the application on screen from any other
-                                                // activity hides the footer and list and finishes
-                                                // that activity.
-                                                if (itemToRemove.url == lastinstanceUrl 
-                                                    && !(context is ApplicationListActivity) && !(context is HelpActivity))
-                                                {
-                                                    UICommon.SetFooterViewVisiblity(context, context.FindViewById<View>(Resource.Layout.footerview));
-                                                    UICommon.HideActiveApplicationList(context, context.FindViewById<View>(Resource.Id.ActiveApplicationList));
-                                                    context.Finish();
-                                                }
-                                                else if (acadapterList.Count == 0)
-                                                {
-                                                    InstanceManager.
-                                                        ApplicationListActivityInstance.SetFooteVisibility();
-                                                    UICommon.HideActiveApplicationList(context, context.FindViewById<View>(Resource.Id.ActiveApplicationList));
-                                                    NotifyDataSetChanged();
-                                                }
-                                            }
-                                        }
-                                        // Refreshes the tile grid so the closed application's info
-                                        // icon goes away.
-                                        InstanceManager.ApplicationListActivityInstance.ApplicationListAdapter.
-                                        RefreshApplicationListAdapter(InstanceManager.ApplicationList);
-                                    }, (s2, e2) => {
-                                        return;
-                                    },
-                                    itemToRemove.appName);
-                                }
-                            });
-                        };
-                    }
                 }
                 else
                 {
                     view.FindViewById<ImageView>(Resource.Id.activeviewimage).SetImageResource(Resource.Drawable.DefaultLogo_x);
                     CloseAppButton = view.FindViewById<ImageView>(Resource.Id.CloseApp);
+                }
+
+                activeappselecteditem = view.FindViewById<LinearLayout>(Resource.Id.activeappselecteditem);
+                // A recycled view keeps its first handlers, so they read the position the view
+                // shows now from its tag.
+                activeappselecteditem.Tag = position;
+                if (!activeappselecteditem.HasOnClickListeners)
+                {
+                    activeappselecteditem.Click += (sender, e) =>
+                    {
+                        context.RunOnUiThread(() =>
+                        {
+                            var visibleAppInstance = ApplicationDetailList[(int)((View)sender).Tag];
+                            if (visibleAppInstance != null)
+                            {
+                                Intent intent = new Intent(context, typeof(WebviewActivity));
+
+                                // LastInstanceStored tells the web view which application,
+                                // URL and signature to open.
+                                InstanceManager.LastInstanceStored.Id = visibleAppInstance.appId;
+                                InstanceManager.LastInstanceStored.Url = visibleAppInstance.url;
+                                InstanceManager.LastInstanceStored.callBackUrl = visibleAppInstance.callBackUrl;
+                                InstanceManager.LastInstanceStored.Signature = visibleAppInstance.signatureKey;
+                                context.StartActivity(intent);
+                            }
+                        });
+                    };
+
+                }
+
+                CloseAppButton = view.FindViewById<ImageView>(Resource.Id.CloseApp);
+                CloseAppButton.Tag = position;
+                if (!CloseAppButton.HasOnClickListeners)
+                {
+                    CloseAppButton.Click += (sender, e) =>
+                    {
+                        context.RunOnUiThread(() =>
+                        {
+                            var itemToRemove = ApplicationDetailList[(int)((View)sender).Tag];
+                            if (itemToRemove != null)
+                            {
+                                UICommon.ShowOkCancelMessage(CommonAccess.CloseActiveAppMessage, context, (s1, e1) => {
+                                    CloseActiveAppSession(itemToRemove.appId);
+                                    var acadapterList = InstanceManager.ActiveAppList;
+                                    // Count is never negative, so this block always runs.
+                                    if (acadapterList.Count >= 0)
+                                    {
+
+
+                                        var appToClose = InstanceManager.ApplicationList
+.Where(x => x.ssoInstanceView.Id == itemToRemove.appId).FirstOrDefault();
+                                        if (appToClose != null)
+                                        {
+                                            appToClose.IsActive = false;
+                                            string lastinstanceUrl = InstanceManager.LastInstanceStored.Url;
+                                            // Closing the application on screen from any other
+                                            // activity hides the footer and list and finishes
+                                            // that activity.
+                                            if (itemToRemove.url == lastinstanceUrl 
+                                                && !(context is ApplicationListActivity) && !(context is HelpActivity))
+                                            {
+                                                UICommon.SetFooterViewVisiblity(context, context.FindViewById<View>(Resource.Id.FooterView));
+                                                UICommon.HideActiveApplicationList(context, context.FindViewById<View>(Resource.Id.ActiveApplicationList));
+                                                context.Finish();
+                                            }
+                                            else if (acadapterList.Count == 0)
+                                            {
+                                                InstanceManager.
+                                                    ApplicationListActivityInstance.SetFooteVisibility();
+                                                UICommon.HideActiveApplicationList(context, context.FindViewById<View>(Resource.Id.ActiveApplicationList));
+                                                NotifyDataSetChanged();
+                                            }
+                                        }
+                                    }
+                                    // Refreshes the tile grid so the closed application's info
+                                    // icon goes away.
+                                    InstanceManager.ApplicationListActivityInstance.ApplicationListAdapter.
+                                    RefreshApplicationListAdapter(InstanceManager.ApplicationList);
+                                }, (s2, e2) => {
+                                    return;
+                                },
+                                itemToRemove.appName);
+                            }
+                        });
+                    };
                 }
 
                 view.FindViewById<TextView>(Resource.Id.activeviewname).Text = appInstance.appName;
