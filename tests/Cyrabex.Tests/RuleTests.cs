@@ -32,7 +32,7 @@ namespace Cyrabex.Tests
         }
 
         [Fact]
-        public void SignInTriesAddressWithoutSchemeOverHttps()
+        public async Task SignInTriesAddressWithoutSchemeOverHttps()
         {
             var listener = new TcpListener(IPAddress.Loopback, 0);
             listener.Start();
@@ -45,7 +45,7 @@ namespace Cyrabex.Tests
                 Assert.Contains("\"" + CommonAccess.InvalidServiceURLMessage + "\"", phone.SignIn(serviceUrl: "127.0.0.1:" + ((IPEndPoint)listener.LocalEndpoint).Port));
             listener.Stop();
             // 0x16 opens a TLS handshake.
-            Assert.Equal(0x16, firstByte.Result);
+            Assert.Equal(0x16, await firstByte);
         }
 
         [Fact]
