@@ -111,7 +111,6 @@ namespace Cyrabex.Android.Common.Adapters
                 else
                 {
                     view.FindViewById<ImageView>(Resource.Id.activeviewimage).SetImageResource(Resource.Drawable.DefaultLogo_x);
-                    CloseAppButton = view.FindViewById<ImageView>(Resource.Id.CloseApp);
                 }
 
                 activeappselecteditem = view.FindViewById<LinearLayout>(Resource.Id.activeappselecteditem);
