@@ -25,7 +25,7 @@ namespace Cyrabex.Android
                 ServiceCallManager.UserServiceUrl = Utilities.GetString(KeyBox.ServiceUrl, this.ApplicationContext);
             RunOnUiThread(() =>
             {
-                Utilities.PutString(KeyBox.AppVersion, this.BaseContext.PackageManager.GetPackageInfo(this.BaseContext.PackageName, 0).VersionName.ToString(), this.ApplicationContext);
+                Utilities.PutString(KeyBox.AppVersion, this.BaseContext.PackageManager.GetPackageInfo(this.BaseContext.PackageName, 0).VersionName, this.ApplicationContext);
                 // With no token and no PIN the user goes to the login screen. Otherwise the PIN
                 // screen opens.
                 if (string.IsNullOrEmpty(Utilities.GetString(KeyBox.Token, this.ApplicationContext)))

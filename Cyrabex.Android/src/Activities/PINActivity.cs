@@ -313,7 +313,7 @@ namespace Cyrabex.Android.Activities
                             var result = e.Response as AuthUserDisplayResponse;
                             if (result.data != null)
                             {
-                                Utilities.PutString(KeyBox.UserDisplayName, result.data.ToString(), this.ApplicationContext);
+                                Utilities.PutString(KeyBox.UserDisplayName, result.data, this.ApplicationContext);
                             }
                         }
 

@@ -129,7 +129,6 @@ namespace Cyrabex.Android.Activities
             web_view.Settings.UseWideViewPort = true;
             web_view.Settings.JavaScriptCanOpenWindowsAutomatically = true;
             web_view.Settings.LoadsImagesAutomatically = true;
-            web_view.Settings.UseWideViewPort = true;
             web_view.Settings.PluginsEnabled = true;
             #endregion
             #region Try

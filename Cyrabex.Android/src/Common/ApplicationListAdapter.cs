@@ -71,10 +71,9 @@ namespace Cyrabex.Android.Common
             return position;
         }
 
-        public override View GetView(int position, View _view, ViewGroup parent)
+        public override View GetView(int position, View view, ViewGroup parent)
         {
             var ssoInstanceView = _applicationlist[position];
-            var view = _view;
             try
             {
                 // A fresh view is inflated on every call, so the passed-in view is never reused.

@@ -70,8 +70,6 @@ namespace Cyrabex.Android.Common
             lock (_lock)
             {
                 ISharedPreferences prefs = global::Android.Preferences.PreferenceManager.GetDefaultSharedPreferences(context);
-                string str = prefs.GetString(key.ToString(), null);
-
                 if (GlobalFunctions.NeedsSecureStorage(key.ToString()))
                 {
                     if (!string.IsNullOrEmpty(prefs.GetString(key.ToString(), null)))

@@ -40,8 +40,7 @@ namespace Cyrabex.Common.ServiceCenter
             webClient.Headers ["Accept"] = "application/json";
             webClient.Headers ["Content-Type"] = "application/json";
 
-            var body = string.Empty;
-            body = JsonConvert.SerializeObject (request);
+            var body = JsonConvert.SerializeObject (request);
             webClient.UploadStringCompleted += completedEventHandler;
 		    // Unlike GET, the method name is appended without formatting, so placeholders in it
 		    // stay literal.
