@@ -139,9 +139,9 @@ namespace Cyrabex.Android.Activities
                 {
                     enteredPIN = textPinLogin.Text;
                     string pin = Utilities.GetString(KeyBox.PIN, this.ApplicationContext);
-                    PINTask _setPINTask = new PINTask();
-                    _setPINTask.UIEventEnd += new UIEventEndHandler(PIN_UIEventEnd);//Entering the PIN to login with the login page
-                    _setPINTask.PinButtonClick(textPinLogin.Text, pin);
+                    PINTask _pinLoginTask = new PINTask();
+                    _pinLoginTask.UIEventEnd += new UIEventEndHandler(PIN_UIEventEnd);//Entering the PIN to login with the login page
+                    _pinLoginTask.PinButtonClick(textPinLogin.Text, pin);
                 }
             });
         }

@@ -186,8 +186,8 @@ namespace Cyrabex.Android.Activities
             RunOnUiThread(delegate
             {
                 #region Active Application
-                Intent intArticlesActivity = new Intent(this, typeof(ApplicationListActivity));
-                StartActivity(intArticlesActivity);
+                Intent intent = new Intent(this, typeof(ApplicationListActivity));
+                StartActivity(intent);
                 #endregion
             });
         }

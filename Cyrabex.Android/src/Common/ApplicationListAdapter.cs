@@ -73,14 +73,14 @@ namespace Cyrabex.Android.Common
 
         public override View GetView(int position, View view, ViewGroup parent)
         {
-            var ssoInstanceView = _applicationlist[position];
+            var item = _applicationlist[position];
             try
             {
                 // A fresh view is inflated on every call, so the passed-in view is never reused.
                 view = context.LayoutInflater.Inflate(Resource.Layout.ApplicationListItem, null);
                 BoxSize();
                 // The faded red icon marks applications whose credentials are not yet filled in.
-                if (ssoInstanceView.ssoInstanceView.CredentialsPopulated)
+                if (item.ssoInstanceView.CredentialsPopulated)
                 {
                     view.FindViewById<ImageView>(Resource.Id.redicon).Visibility = ViewStates.Invisible;
                 }
@@ -90,7 +90,7 @@ namespace Cyrabex.Android.Common
                     view.FindViewById<ImageView>(Resource.Id.redicon).Visibility = ViewStates.Visible;
                 }
 
-                if (ssoInstanceView.IsActive)
+                if (item.IsActive)
                 {
                     view.FindViewById<ImageView>(Resource.Id.infoicon).Visibility = ViewStates.Visible;
                 }
@@ -100,7 +100,7 @@ namespace Cyrabex.Android.Common
                 }
 
 
-                var imageUrl = ssoInstanceView.ssoInstanceView.SmallImageFileName;
+                var imageUrl = item.ssoInstanceView.SmallImageFileName;
                 if (!string.IsNullOrEmpty(imageUrl))
                 {
                     Uri uri = new Uri(imageUrl);
@@ -145,13 +145,13 @@ namespace Cyrabex.Android.Common
                     view.FindViewById<ImageView>(Resource.Id.imagelogo).SetImageResource(Resource.Drawable.DefaultLogo);
                 }
 
-                if (ssoInstanceView.ssoInstanceView.ShowCostEnabled)
+                if (item.ssoInstanceView.ShowCostEnabled)
                 {
-                    view.FindViewById<TextView>(Resource.Id.licenseusage).Text = CommonMethods.AppLicenseDetailText(ssoInstanceView.ssoInstanceView.LicensesPurchased, ssoInstanceView.ssoInstanceView.LicensesInUse);
-                    view.FindViewById<TextView>(Resource.Id.monthlycost).Text = ssoInstanceView.ssoInstanceView.LicenseCostPerUser;
+                    view.FindViewById<TextView>(Resource.Id.licenseusage).Text = CommonMethods.AppLicenseDetailText(item.ssoInstanceView.LicensesPurchased, item.ssoInstanceView.LicensesInUse);
+                    view.FindViewById<TextView>(Resource.Id.monthlycost).Text = item.ssoInstanceView.LicenseCostPerUser;
                 }
 
-                view.FindViewById<TextView>(Resource.Id.textlogo).Text = ssoInstanceView.ssoInstanceView.Name;
+                view.FindViewById<TextView>(Resource.Id.textlogo).Text = item.ssoInstanceView.Name;
                 view.FindViewById<TextView>(Resource.Id.textlogo).TextSize = Textsize;
             }
             catch (Exception e)

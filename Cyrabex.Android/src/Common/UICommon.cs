@@ -128,17 +128,17 @@ namespace Cyrabex.Android.Common
         {
             var OfflineToasttext = Activity.FindViewById<TextView>(Resource.Id.internetConnectionMessage);
             OfflineToasttext.Text = CommonAccess.NoConnectionMessage;
-            NetworkStatusMonitor con = new NetworkStatusMonitor();
-            con.Start(Activity);
-            con.NetworkStatusChanged += (object sender, EventArgs e) =>
+            NetworkStatusMonitor monitor = new NetworkStatusMonitor();
+            monitor.Start(Activity);
+            monitor.NetworkStatusChanged += (object sender, EventArgs e) =>
             {
 
-                if (con.State == NetworkState.ConnectedData || con.State == NetworkState.ConnectedWifi)
+                if (monitor.State == NetworkState.ConnectedData || monitor.State == NetworkState.ConnectedWifi)
                 {
                     OfflineToastView.Visibility = ViewStates.Gone;
                     IsInternetAvailable = true;
                 }
-                else if (con.State == NetworkState.Unknown || con.State == NetworkState.Disconnected)
+                else if (monitor.State == NetworkState.Unknown || monitor.State == NetworkState.Disconnected)
                 {
                     OfflineToastView.Visibility = ViewStates.Visible;
                     IsInternetAvailable = false;

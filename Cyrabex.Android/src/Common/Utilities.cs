@@ -98,14 +98,14 @@ namespace Cyrabex.Android.Common
         /// </summary>
         internal static void LogoutMethod(Activity Activity, ProgressDialog progressDialog)
         {
-            LogoutTask mytask = new LogoutTask();
+            LogoutTask logoutTask = new LogoutTask();
             try
             {
                 if (UICommon.IsInternetAvailable)
                 {
                     progressDialog = ProgressDialog.Show(Activity, string.Empty, "Please wait...");
-                    mytask.Logout(Utilities.GetString(KeyBox.Token, Activity));
-                    mytask.UIEventEnd += (e) =>
+                    logoutTask.Logout(Utilities.GetString(KeyBox.Token, Activity));
+                    logoutTask.UIEventEnd += (e) =>
                     {
                         if (e.Message == "success")
                         {

@@ -154,9 +154,9 @@ namespace Cyrabex.Android.Common.Adapters
                             {
                                 UICommon.ShowOkCancelMessage(CommonAccess.CloseActiveAppMessage, context, (s1, e1) => {
                                     CloseActiveAppSession(itemToRemove.appId);
-                                    var acadapterList = InstanceManager.ActiveAppList;
+                                    var activeAppList = InstanceManager.ActiveAppList;
                                     // Count is never negative, so this block always runs.
-                                    if (acadapterList.Count >= 0)
+                                    if (activeAppList.Count >= 0)
                                     {
 
 
@@ -176,7 +176,7 @@ namespace Cyrabex.Android.Common.Adapters
                                                 UICommon.HideActiveApplicationList(context, context.FindViewById<View>(Resource.Id.ActiveApplicationList));
                                                 context.Finish();
                                             }
-                                            else if (acadapterList.Count == 0)
+                                            else if (activeAppList.Count == 0)
                                             {
                                                 InstanceManager.
                                                     ApplicationListActivityInstance.SetFooteVisibility();

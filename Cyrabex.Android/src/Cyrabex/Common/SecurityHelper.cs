@@ -79,13 +79,13 @@ namespace Cyrabex.Common
 				Rfc2898DeriveBytes rfc2898 = new Rfc2898DeriveBytes (encryptionKey + deviceId, salt);
 				RijndaelCipher.Key = rfc2898.GetBytes(32);
 				RijndaelCipher.IV = rfc2898.GetBytes(16);
-				using (var encryptedStream = new MemoryStream ()) {
-					using (var CryptoStream = new CryptoStream(encryptedStream, RijndaelCipher.
+				using (var decryptedStream = new MemoryStream ()) {
+					using (var CryptoStream = new CryptoStream(decryptedStream, RijndaelCipher.
 						CreateDecryptor(), CryptoStreamMode.Write)) {
 						CryptoStream.Write (cipherBytes, 0, cipherBytes.Length);
 						CryptoStream.Close ();
 					}
-					return encryptedStream.ToArray ();
+					return decryptedStream.ToArray ();
 				}
 			}
 		}
