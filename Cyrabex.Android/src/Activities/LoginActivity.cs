@@ -40,7 +40,7 @@ namespace Cyrabex.Android.Activities
             // already uses them.
             Window.AddFlags(WindowManagerFlags.Fullscreen);
 
-            if (!Cyrabex.Android.Common.UICommon.IsTablet(this))
+            if (!UICommon.IsTablet(this))
             {
                 Configuration config = this.Resources.Configuration;
 
@@ -57,7 +57,7 @@ namespace Cyrabex.Android.Activities
 
             if (FindViewById<View>(Resource.Id.networklayout) != null)
             {
-                Common.UICommon.CheckNetworkConnection(this, FindViewById<View>(Resource.Id.networklayout));
+                UICommon.CheckNetworkConnection(this, FindViewById<View>(Resource.Id.networklayout));
             }
               
 			btnLogin = FindViewById<Button>(Resource.Id.btnLogin);
@@ -69,13 +69,13 @@ namespace Cyrabex.Android.Activities
 			btnLogin.Click += new EventHandler (LoginButton_Click);
 
             // A previously stored service address takes priority over the built-in default.
-            if (!string.IsNullOrEmpty(Cyrabex.Android.Common.Utilities.GetString(KeyBox.ServiceUrl, this.ApplicationContext)))
+            if (!string.IsNullOrEmpty(Utilities.GetString(KeyBox.ServiceUrl, this.ApplicationContext)))
             {
-                textServiceUrl.Text = Cyrabex.Android.Common.Utilities.GetString(KeyBox.ServiceUrl, this.ApplicationContext);
+                textServiceUrl.Text = Utilities.GetString(KeyBox.ServiceUrl, this.ApplicationContext);
             }
             else
             {
-                textServiceUrl.Text = Cyrabex.Common.CommonAccess.WebServiceUrl;
+                textServiceUrl.Text = CommonAccess.WebServiceUrl;
             }
                         
             // Credentials are always blank on entry; with NoHistory the activity is never resumed
@@ -88,10 +88,10 @@ namespace Cyrabex.Android.Activities
         {
             // When going back is allowed, the stored PIN is reset from the app-lock PIN before
             // leaving for the PIN screen.
-            if (Cyrabex.Android.Common.Utilities.CanGoback)
+            if (Utilities.CanGoback)
             {
                 this.StartActivity(typeof(PINActivity));
-                Cyrabex.Android.Common.Utilities.PutString(KeyBox.PIN, Cyrabex.Android.Common.Utilities.GetString(KeyBox.OldPIN, this), this);
+                Utilities.PutString(KeyBox.PIN, Utilities.GetString(KeyBox.OldPIN, this), this);
                 this.Finish();
             }
             else
@@ -110,7 +110,7 @@ namespace Cyrabex.Android.Activities
 
             // Wrapped in try because changing the requested orientation inside a configuration
             // callback may throw; the failure is ignored.
-            if (!Cyrabex.Android.Common.UICommon.IsTablet(this))
+            if (!UICommon.IsTablet(this))
             {
                 try
                 {
@@ -128,14 +128,14 @@ namespace Cyrabex.Android.Activities
             
 		  RunOnUiThread (() =>
 		    {			      
-                  if (Cyrabex.Android.Common.UICommon.IsInternetAvailable)
+                  if (UICommon.IsInternetAvailable)
                   {
                       try
                       {
                           // The service address must be set on ServiceCallManager before
                           // LoginMethod starts, so the calls go to the address the user entered.
                           ServiceCallManager.UserServiceUrl = textServiceUrl.Text;
-                           Cyrabex.Android.Common.Utilities.LoginMethod(textDomain.Text, textUserName.Text, textPassword.Text, textServiceUrl.Text, progressDialog, this);
+                           Utilities.LoginMethod(textDomain.Text, textUserName.Text, textPassword.Text, textServiceUrl.Text, progressDialog, this);
                       }
                       catch (Exception ex)
                       {

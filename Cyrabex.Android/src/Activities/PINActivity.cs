@@ -341,7 +341,7 @@ namespace Cyrabex.Android.Activities
         /// <summary>
         /// Exported so the layout can bind its click by name.
         /// </summary>
-        [Java.Interop.Export("ForgotPINClick")]
+        [Export("ForgotPINClick")]
         public void ForgotPINClick(View view)
         {
             RunOnUiThread(() =>

@@ -41,7 +41,7 @@ namespace Cyrabex.Android.Activities
             Window.AddFlags(WindowManagerFlags.Fullscreen);
 
             // Phones are held in portrait; tablets keep whatever orientation the device reports.
-            if (!Cyrabex.Android.Common.UICommon.IsTablet(this))
+            if (!UICommon.IsTablet(this))
             {
                 Configuration config = this.Resources.Configuration;
 
@@ -72,7 +72,7 @@ namespace Cyrabex.Android.Activities
             textNewPin = FindViewById<EditText>(Resource.Id.textNewPin);
             textConfirmPin = FindViewById<EditText>(Resource.Id.textConfirmPin);
             textUrl = FindViewById<EditText>(Resource.Id.textUrl);
-            textUrl.Text = Cyrabex.Android.Common.Utilities.GetString(KeyBox.ServiceUrl, this.ApplicationContext);
+            textUrl.Text = Utilities.GetString(KeyBox.ServiceUrl, this.ApplicationContext);
 
             textVersion = FindViewById<TextView>(Resource.Id.textVersion);
             // GetPackageInfo with flags 0 reads only the basic package record, which is enough for
@@ -81,7 +81,7 @@ namespace Cyrabex.Android.Activities
 
             if (FindViewById<View>(Resource.Id.networklayout) != null)
             {
-                Common.UICommon.CheckNetworkConnection(this, FindViewById<View>(Resource.Id.networklayout));
+                UICommon.CheckNetworkConnection(this, FindViewById<View>(Resource.Id.networklayout));
             }
         }
 
@@ -93,7 +93,7 @@ namespace Cyrabex.Android.Activities
         {
             base.OnConfigurationChanged(newConfig);
 
-            if (!Cyrabex.Android.Common.UICommon.IsTablet(this))
+            if (!UICommon.IsTablet(this))
             {
                 RequestedOrientation = ScreenOrientation.Portrait;
             }
@@ -117,7 +117,7 @@ namespace Cyrabex.Android.Activities
         /// </summary>
         private void savesettings_Click(object sender, EventArgs e)
         {
-            if (Cyrabex.Android.Common.UICommon.IsInternetAvailable)
+            if (UICommon.IsInternetAvailable)
             {
                 try
                 {
@@ -125,8 +125,8 @@ namespace Cyrabex.Android.Activities
                     // the Add calls would throw on duplicate keys.
                     SettingsFormData.Clear();
                     // The StoredPIN entry is filled from the stored PIN value, not from a field.
-                    SettingsFormData.Add(SettingsDataTypes.StoredPIN, Cyrabex.Android.Common.Utilities.GetString(KeyBox.PIN, this.ApplicationContext));
-                    SettingsFormData.Add(SettingsDataTypes.StoredServiceURL, Cyrabex.Android.Common.Utilities.GetString(KeyBox.ServiceUrl, this.ApplicationContext));
+                    SettingsFormData.Add(SettingsDataTypes.StoredPIN, Utilities.GetString(KeyBox.PIN, this.ApplicationContext));
+                    SettingsFormData.Add(SettingsDataTypes.StoredServiceURL, Utilities.GetString(KeyBox.ServiceUrl, this.ApplicationContext));
                     SettingsFormData.Add(SettingsDataTypes.CurrentPIN, textCurrentPin.Text);
                     SettingsFormData.Add(SettingsDataTypes.NewPIN, textNewPin.Text);
                     SettingsFormData.Add(SettingsDataTypes.ConfirmPIN, textConfirmPin.Text);
@@ -168,12 +168,12 @@ namespace Cyrabex.Android.Activities
                         {
                             if (response.IsPINChanged)
                             {
-                                Cyrabex.Android.Common.Utilities.PutString(KeyBox.PIN, textNewPin.Text, this.ApplicationContext);
+                                Utilities.PutString(KeyBox.PIN, textNewPin.Text, this.ApplicationContext);
                             }
 
                             if (response.IsCompanyIDChanged)
                             {
-                                Cyrabex.Android.Common.Utilities.PutString(KeyBox.ServiceUrl, textUrl.Text, this.ApplicationContext);
+                                Utilities.PutString(KeyBox.ServiceUrl, textUrl.Text, this.ApplicationContext);
                             }
 
                             // The PIN fields are cleared before the dialog so entered PINs do not
@@ -184,7 +184,7 @@ namespace Cyrabex.Android.Activities
                                 textNewPin.Text = string.Empty;
                                 textConfirmPin.Text = string.Empty;
 
-                                Common.UICommon.ShowOkMessage(e.UIMessage, this, delegate(object s1, DialogClickEventArgs e1)
+                                UICommon.ShowOkMessage(e.UIMessage, this, delegate(object s1, DialogClickEventArgs e1)
                                 {
                                     this.StartActivity(typeof(ApplicationListActivity));
                                 }, "Cyrabex SSO");
@@ -192,7 +192,7 @@ namespace Cyrabex.Android.Activities
                         }
                         else
                         {
-                            Cyrabex.Android.Common.UICommon.ShowOkMessage(e.UIMessage, this, delegate(object s1, DialogClickEventArgs e1)
+                            UICommon.ShowOkMessage(e.UIMessage, this, delegate(object s1, DialogClickEventArgs e1)
                             {
 
                             }, "Cyrabex SSO");

@@ -45,7 +45,7 @@ namespace Cyrabex.Android.Activities
 
             if (FindViewById<View>(Resource.Id.networklayout) != null)
             {
-                Common.UICommon.CheckNetworkConnection(this, FindViewById<View>(Resource.Id.networklayout));
+                UICommon.CheckNetworkConnection(this, FindViewById<View>(Resource.Id.networklayout));
             }
 
             Context = this;

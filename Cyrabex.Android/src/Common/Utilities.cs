@@ -130,11 +130,11 @@ namespace Cyrabex.Android.Common
 
                                 // Finish follows StartActivity so Back cannot return to a
                                 // signed-out screen.
-                                Activity.StartActivity(typeof(Cyrabex.Android.Activities.LoginActivity));
+                                Activity.StartActivity(typeof(LoginActivity));
                                 Activity.Finish();
                             }
                             else
-                                UICommon.ShowOkMessage(CommonAccess.ExceptionMessage, Activity, (object s1, global::Android.Content.DialogClickEventArgs e1) =>
+                                UICommon.ShowOkMessage(CommonAccess.ExceptionMessage, Activity, (object s1, DialogClickEventArgs e1) =>
                                 {
                                 }, "Cyrabex SSO");
                         }
@@ -146,11 +146,11 @@ namespace Cyrabex.Android.Common
                             // The server message takes precedence and UIMessage is the fallback.
                             // If both are empty, only the dialog is dismissed.
                             if (!string.IsNullOrEmpty(e.Message))
-                                UICommon.ShowOkMessage(e.Message, Activity, (object s1, global::Android.Content.DialogClickEventArgs e1) =>
+                                UICommon.ShowOkMessage(e.Message, Activity, (object s1, DialogClickEventArgs e1) =>
                                 {
                                 }, "Cyrabex SSO");
                             else if (!string.IsNullOrEmpty(e.UIMessage))
-                                UICommon.ShowOkMessage(e.UIMessage, Activity, (object s1, global::Android.Content.DialogClickEventArgs e1) =>
+                                UICommon.ShowOkMessage(e.UIMessage, Activity, (object s1, DialogClickEventArgs e1) =>
                                 {
                                 }, "Cyrabex SSO");
                         }
@@ -161,7 +161,7 @@ namespace Cyrabex.Android.Common
             {
                 if (progressDialog != null)
                     progressDialog.Dismiss();
-                UICommon.ShowOkMessage(CommonAccess.ExceptionMessage, Activity, (object s1, global::Android.Content.DialogClickEventArgs e1) =>
+                UICommon.ShowOkMessage(CommonAccess.ExceptionMessage, Activity, (object s1, DialogClickEventArgs e1) =>
                 {
                 }, "Cyrabex SSO");
             }
